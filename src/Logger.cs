@@ -15,7 +15,7 @@ namespace ATITunerEditor.UI
 		/// </summary>
 		private static Logger instance;
 		private StreamWriter logStream;
-		private string logFile = "Log.txt";
+		private static string logFile = "Log.txt";
 
 		/// <summary>
 		/// Private constructor.
