@@ -56,8 +56,9 @@ namespace ATITunerEditor.UI
 			try { logStream.Close(); }
 			catch {}
 
-			// Dropping the singleton makes the next Instance access open a fresh stream.
-			instance = null;
+			// Dropping the singleton makes the next Instance access open a fresh stream. It is done
+			// under the lock that the static Instance getter takes, so the getter never returns null.
+			lock(typeof(Logger)) instance = null;
 		}
 
 		/// <summary>

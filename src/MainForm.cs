@@ -294,12 +294,14 @@ namespace ATITunerEditor.UI
 			{
 				string pathToExportDir;
 
-				FolderBrowserDialog folderBrowser = new FolderBrowserDialog();
-				// Cancelling the folder choice leaves without writing anything.
-				if(DialogResult.OK != folderBrowser.ShowDialog())
-					return;
+				using(FolderBrowserDialog folderBrowser = new FolderBrowserDialog())
+				{
+					// Cancelling the folder choice leaves without writing anything.
+					if(DialogResult.OK != folderBrowser.ShowDialog())
+						return;
 
-				pathToExportDir = folderBrowser.SelectedPath;
+					pathToExportDir = folderBrowser.SelectedPath;
+				}
 			
 				// The file names are fixed, so each export into the same folder targets the same
 				// three files. That is why each is checked below.
@@ -368,6 +370,8 @@ namespace ATITunerEditor.UI
 				Configuration.Instance.FrequenciesAcceptedKey	= options.FrequenciesAcceptedKey;
 				Configuration.Instance.FrequenciesRejectedKey	= options.FrequenciesRejectedKey;
 			}
+
+			options.Dispose();
 		}
 
 		private void menuItemAbout_Click(object sender, System.EventArgs e)
